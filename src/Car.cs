@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Car : MonoBehaviour {
+
+	public float speed = 5.0f;		
+
+	void Update () {
+		// Moves speed units every frame, so distance per second follows the frame rate.
+		transform.Translate(Vector3.forward * speed);
+  	}
+
+}
