@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Altitude : MonoBehaviour {
+
+	public GameObject currentPoo;
+}
