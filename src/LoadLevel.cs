@@ -15,13 +15,13 @@ public class LoadLevel : MonoBehaviour
 		} else if (this.gameObject.name == "Quit") {
 			Application.Quit();
 		} else if (this.gameObject.name == "Day") {
-			SteamStats.instance.FindHighestScore("Town Day");
+			SteamStats.instance.FindHighestScore("Day");
 			PlayerPrefs.SetString("TimeOfDay","Day");
 		} else if (this.gameObject.name == "Traffic") {
 			SteamStats.instance.FindHighestScore("Traffic");
 			PlayerPrefs.SetString("TimeOfDay","Traffic");
 		} else if (this.gameObject.name == "Night") {
-			SteamStats.instance.FindHighestScore("Town Night");
+			SteamStats.instance.FindHighestScore("Night");
 			PlayerPrefs.SetString("TimeOfDay","Night");
 		}
 

@@ -10,6 +10,7 @@ namespace UnityEngine.UI
     public struct ColorBlock
     {
         public Color pressedColor;
+        public override string ToString() { return "pressedColor " + pressedColor; }
     }
 
     public class Text : Behaviour
