@@ -5,8 +5,8 @@ public class Car : MonoBehaviour {
 	public float speed = 5.0f;		
 
 	void Update () {
-		// Moves speed units every frame, so distance per second follows the frame rate.
-		transform.Translate(Vector3.forward * speed);
+		// Moves speed units a second, whatever the frame rate.
+		transform.Translate(Vector3.forward * speed * Time.deltaTime);
   	}
 
 }

@@ -27,8 +27,8 @@ public class MoveTo : MonoBehaviour {
 	void Start()
 	{
 		_objectivesManager = GameObject.Find ("ObjectivesManager");
-		// Scales every movement step. An unset preference reads as 0.
-		_sensitivity = PlayerPrefs.GetFloat ("Sensitivity");
+		// Scales every movement step. An unset preference reads as 1.
+		_sensitivity = PlayerPrefs.GetFloat ("Sensitivity", 1f);
 		// FindObjectsOfTypeAll also returns inactive cameras, so the MainCamera-tagged second
 		// camera is found even while disabled.
 		Camera[] cams = Resources.FindObjectsOfTypeAll (typeof(Camera)) as Camera[];

@@ -73,7 +73,8 @@ public class TargetMover : MonoBehaviour
             Time.timeScale = 1f;
         }
 
-        _sensitivity = PlayerPrefs.GetFloat("Sensitivity");
+        // An unset sensitivity is 1.
+        _sensitivity = PlayerPrefs.GetFloat("Sensitivity", 1f);
         
         // A missing key reads as 0 and is treated as one player.
         int playerCount = PlayerPrefs.GetInt("PlayerNum");
@@ -158,12 +159,13 @@ public class TargetMover : MonoBehaviour
     {
         Vector3 targetDir = new Vector3(moveVector.x, 0, moveVector.y);
  
-        _newPos.x = target.transform.position.x + targetDir.x;     
-        _newPos.z = target.transform.position.z + targetDir.z;  
+        Vector3 newPos = _newPos;
+        newPos.x = target.transform.position.x + targetDir.x;     
+        newPos.z = target.transform.position.z + targetDir.z;  
 
         Vector3 playerPos = new Vector3(_player.transform.position.x * _sensitivity, 0, _player.transform.position.z * _sensitivity);
 
-        float dis = Vector3.Distance(_newPos, playerPos);
+        float dis = Vector3.Distance(newPos, playerPos);
        
         // A step is applied only when it leaves the marker 17 to 40 units from the reference
         // point. Otherwise it is dropped and the marker stays where it was, so a step landing at
@@ -174,12 +176,12 @@ public class TargetMover : MonoBehaviour
             // Target2 takes the matching player's step.
             if (pIndex == 1 && target.name == "Target1")
             {
-                target.transform.position = _newPos;
+                target.transform.position = _newPos = newPos;
             }
 
             if (pIndex == 2 && target.name == "Target2")
             {
-                target.transform.position = _newPos;
+                target.transform.position = _newPos = newPos;
             }
         }
     }
@@ -192,9 +194,8 @@ public class TargetMover : MonoBehaviour
         if (Physics.Raycast(_player.transform.position, -Vector3.up, out pooDownHit))
         {
             _theHit = pooDownHit.point;
-            // Height becomes the negated ground height under the player plus 1.5. Ground at y 2
-            // gives -0.5.
-            _newPos.y = -_theHit.y + 1.5f;
+            // The marker sits 1.5 above the ground under the player.
+            _newPos.y = _theHit.y + 1.5f;
         }
         
         if (IsGamepad())
