@@ -55,6 +55,15 @@ public class MenuTests
         Play.Load("Menu");
         var camera = GameObject.Find("Main Camera");
         var room = camera.GetComponent<ControlRoom>();
+
+        // Both arrows in one frame end moving left, toward the board the camera already faces.
+        Input.keysDown.Add(KeyCode.RightArrow);
+        Input.keysDown.Add(KeyCode.LeftArrow);
+        Play.Frames(5);
+        Assert.False(room.previousBtn.interactable);
+        Assert.True(room.nextBtn.interactable);
+        Assert.Equal("(0.00, 1.00, -10.00)", camera.transform.position.ToString());
+
         Input.keysDown.Add(KeyCode.RightArrow);
         Play.Frames(30);
         var right = camera.transform.position;
@@ -68,21 +77,6 @@ public class MenuTests
         Assert.True(camera.transform.position.x < right.x);
         Assert.False(room.previousBtn.interactable);
         Assert.True(room.nextBtn.interactable);
-    }
-
-    [Fact]
-    public void BothArrowsMoveLeftAndTheFacedBoardKeepsTheCamera()
-    {
-        Play.Fresh();
-        Play.Load("Menu");
-        var camera = GameObject.Find("Main Camera");
-        var room = camera.GetComponent<ControlRoom>();
-        Input.keysDown.Add(KeyCode.RightArrow);
-        Input.keysDown.Add(KeyCode.LeftArrow);
-        Play.Frames(5);
-        Assert.False(room.previousBtn.interactable);
-        Assert.True(room.nextBtn.interactable);
-        Assert.Equal("(0.00, 1.00, -10.00)", camera.transform.position.ToString());
     }
 
     [Fact]

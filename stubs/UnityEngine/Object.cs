@@ -15,7 +15,7 @@ namespace UnityEngine
         public string name
         {
             get { return this is Component c ? c.gameObject.name : _name; }
-            set { if (this is Component c) c.gameObject.name = value; else _name = value; }
+            set { _name = value; }
         }
 
         public static implicit operator bool(Object o) { return o != null; }
@@ -121,7 +121,7 @@ namespace UnityEngine
         internal bool awoken, started;
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
+        public string tag { get { return go.tag; } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
 
         internal void Wake()
