@@ -93,11 +93,16 @@ namespace UnityEngine
                     if (touching.Contains((a, b)) || touching.Contains((b, a))) continue;
                     Vector3 lo = a.min, hi = a.max, lo2 = b.min, hi2 = b.max;
                     var point = new Vector3(Middle(lo.x, hi.x, lo2.x, hi2.x), Middle(lo.y, hi.y, lo2.y, hi2.y), Middle(lo.z, hi.z, lo2.z, hi2.z));
-                    a.gameObject.Send("OnCollisionEnter", new Collision { gameObject = b.gameObject, contacts = new[] { new ContactPoint { point = point } } });
-                    b.gameObject.Send("OnCollisionEnter", new Collision { gameObject = a.gameObject, contacts = new[] { new ContactPoint { point = point } } });
+                    Enter(a.gameObject, b.gameObject, point);
+                    Enter(b.gameObject, a.gameObject, point);
                 }
             }
             touching = now;
+        }
+
+        static void Enter(GameObject to, GameObject other, Vector3 point)
+        {
+            to.Send("OnCollisionEnter", new Collision { gameObject = other, contacts = new[] { new ContactPoint { point = point } } });
         }
 
         static bool Overlap(BoxCollider a, BoxCollider b)
