@@ -70,7 +70,8 @@ public class ControlRoom : MonoBehaviour {
         // grows; speed 1, 0.5 s elapsed, 2 units left gives 0.25.
         float distCovered = (Time.time - startTime) * speed;
 
-        float fracJourney = distCovered / journeyLength;
+        // Already at the board the fraction is 1, not 0 / 0.
+        float fracJourney = journeyLength > 0 ? distCovered / journeyLength : 1f;
         if (!float.IsNaN(transform.position.x) && !float.IsNaN(transform.position.y) && !float.IsNaN(transform.position.z))
             transform.position = Vector3.Lerp(transform.position, endPos, fracJourney);
 
