@@ -9,8 +9,9 @@ public class NearObjectAlarm : MonoBehaviour
 	private int _fadePhase = 0;
 	
 	/// <summary>
-	/// Phase 0 falls straight into phase 1 in the same call. One trigger starts both fades back to
-	/// back and clears the flags, so dangerComing must be set again for another flash.
+	/// Phase 0 falls straight into phase 1 in the same call. One trigger starts the fade-out and the
+	/// fade-in, delayed until the fade-out ends, and clears the flags, so dangerComing must be set
+	/// again for another flash.
 	/// </summary>
 	void Update()
 	{
@@ -22,7 +23,7 @@ public class NearObjectAlarm : MonoBehaviour
 				_fadePhase = 1;
 			}
 			if (_fadePhase == 1) {
-				CameraFade.StartAlphaFade( fadeColor, true, 1.2f, 0f);
+				CameraFade.StartAlphaFade( fadeColor, true, 1.2f, 1.2f);
 				_fadeRunning = false;
 				dangerComing = false;
 				_fadePhase = 0;

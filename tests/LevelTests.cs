@@ -199,6 +199,7 @@ public class LevelTests
         alarm.dangerComing = true;
         Play.Frames(1);
         Assert.True(CameraFade.isFadeIn);
+        Assert.Equal(1.2f, CameraFade.delay);
         Assert.Equal(alarm.fadeColor.ToString(), CameraFade.color.ToString());
         Assert.False(alarm.dangerComing);
     }
