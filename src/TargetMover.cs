@@ -163,12 +163,12 @@ public class TargetMover : MonoBehaviour
         newPos.x = target.transform.position.x + targetDir.x;     
         newPos.z = target.transform.position.z + targetDir.z;  
 
-        Vector3 playerPos = new Vector3(_player.transform.position.x * _sensitivity, 0, _player.transform.position.z * _sensitivity);
+        Vector3 playerPos = new Vector3(_player.transform.position.x, 0, _player.transform.position.z);
 
         float dis = Vector3.Distance(newPos, playerPos);
        
-        // A step is applied only when it leaves the marker 17 to 40 units from the reference
-        // point. Otherwise it is dropped and the marker stays where it was, so a step landing at
+        // A step is applied only when it leaves the marker 17 to 40 units from the player.
+        // Otherwise it is dropped and the marker stays where it was, so a step landing at
         // 40.5 does nothing.
         if (dis <= 40 && dis >= 17)
         {
@@ -231,7 +231,7 @@ public class TargetMover : MonoBehaviour
         {
             RaycastHit hit;
             
-            Vector2 inputMouseVector = new Vector2(InputManager.MouseX * _sensitivity, InputManager.MouseY * _sensitivity );
+            Vector2 inputMouseVector = new Vector2(InputManager.MouseX, InputManager.MouseY);
            
             if (Physics.Raycast(GetComponent<Camera>().ScreenPointToRay(inputMouseVector), out hit, Mathf.Infinity, mask))
             {
@@ -270,7 +270,8 @@ public class TargetMover : MonoBehaviour
 
         RaycastHit hit;
         
-        if (Physics.Raycast(GetComponent<Camera>().ScreenPointToRay(target.transform.position), out hit, Mathf.Infinity, mask))
+        // The ray runs from this camera through the marker.
+        if (Physics.Raycast(new Ray(transform.position, target.transform.position - transform.position), out hit, Mathf.Infinity, mask))
         {
             var particl = target.gameObject.GetComponent<ParticleSystem>();
             var renderer = particl.GetComponent<Renderer>();

@@ -110,6 +110,11 @@ public class LevelTests
         Assert.Equal(0.3f, marker.y, 3);
         Assert.Equal(-5f, marker.x, 3);
         Assert.InRange(marker.z, 1, 30);
+
+        // Sensitivity does not move the marker off the cursor.
+        PlayerPrefs.SetFloat("Sensitivity", 2);
+        Play.Load("Town");
+        Assert.Equal(-5f, Play.Find("Target1").transform.position.x, 3);
     }
 
     [Fact]
@@ -138,6 +143,16 @@ public class LevelTests
         Play.Find("Player 1").transform.position = new Vector3(40, 25, 60);
         Play.Frames(1);
         Assert.Equal(21.5f, target1.position.y, 3);
+
+        // The range is measured from the player, whatever the sensitivity.
+        PlayerPrefs.SetFloat("Sensitivity", 2);
+        Play.Load("Town");
+        Play.Find("Player 1").transform.position = new Vector3(40, 12, 0);
+        target1 = Play.Find("Target1").transform;
+        target1.position = new Vector3(40, 1.5f, 20);
+        Input.axes["LeftStickX"] = 1;
+        Play.Frames(1);
+        Assert.Equal(41, target1.position.x, 3);
     }
 
     [Fact]
@@ -167,6 +182,13 @@ public class LevelTests
         Assert.False(mover.PooCamEnabled);
         Play.Frames(1);
         Assert.Equal(8.5f, moveTo.speed);
+
+        // The shot aims through the marker, here on the ground near the world's edge.
+        moveTo.transform.position = new Vector3(-480, 12, 0);
+        Play.Find("Target1").transform.position = new Vector3(-480, 0.3f, 30);
+        Play.Frames(1);
+        mover.Shoot(1);
+        Assert.True(mover.PooCamEnabled);
     }
 
     [Fact]
