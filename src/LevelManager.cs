@@ -261,7 +261,7 @@ public class LevelManager : MonoBehaviour {
 	{
 		for (int i = 0; i < _cartoonCharacters.Length; i++) {
 			GameObject go = _cartoonCharacters [i];
-			go.GetComponent<Animator>().SetFloat("Speed", 2);
+			go.GetComponent<Animator>().SetFloat("Speed", newSpeed);
 		}
 	}
 

@@ -22,12 +22,16 @@ public class LocalCoopButtonEnable : MonoBehaviour {
 			if (waiting) {
 				waiting.SetActive(true);
 			}
-			normal.SetActive(false);
+			if (normal) {
+				normal.SetActive(false);
+			}
 		} else {
 			if (normal) {
 				normal.SetActive(true);
 			}
-			waiting.SetActive(false);
+			if (waiting) {
+				waiting.SetActive(false);
+			}
 		}
 	}
 }
