@@ -46,7 +46,7 @@ public class LevelObject : MonoBehaviour {
 	{
 		mouseOverSoundEffect = (AudioClip)Resources.Load("Sounds/PLOP03",typeof(AudioClip));
 		unlockSoundEffect = (AudioClip)Resources.Load("Sounds/Achievement",typeof(AudioClip));
-		audioSource = base.gameObject.AddComponent<AudioSource>();
+		audioSource = gameObject.AddComponent<AudioSource>();
 		audioSource.playOnAwake = false;
 		audioSource.volume = 0.2f;
 		// Fully 2D, so the volume does not depend on camera distance.
@@ -56,8 +56,8 @@ public class LevelObject : MonoBehaviour {
 		// Unlock is called from LevelAttachPoint.Start before this Start runs, so only unlocked
 		// tiles wobble.
 		if (unlocked) {
-			base.gameObject.AddComponent<WobbleCSharp>();
-			base.gameObject.GetComponent<WobbleCSharp>().wobble = Random.Range(0.2f, 1.6f);
+			gameObject.AddComponent<WobbleCSharp>();
+			gameObject.GetComponent<WobbleCSharp>().wobble = Random.Range(0.2f, 1.6f);
 		}
 	}
 
@@ -77,17 +77,17 @@ public class LevelObject : MonoBehaviour {
 	{
 		// Both Town entries load the "Town" scene and differ only by the TimeOfDay preference read
 		// later. Other names are used directly as scene names.
-		string go = string.Empty;
+		string sceneName = string.Empty;
 		if (LevelName == "Town Day") {
-			go = "Town";
+			sceneName = "Town";
 			PlayerPrefs.SetString("TimeOfDay","Day");
 		} else if (LevelName == "Town Night") {
-			go = "Town";
+			sceneName = "Town";
 			PlayerPrefs.SetString("TimeOfDay","Night");
 		} else {
-			go = LevelName;
+			sceneName = LevelName;
 		}
-		Application.LoadLevel(go);
+		Application.LoadLevel(sceneName);
 	}
 
 	void OnMouseExit() 
@@ -106,10 +106,10 @@ public class LevelObject : MonoBehaviour {
 			audioSource.Play();
 		}
 		GameObject ps = Instantiate (Resources.Load ("Toon Poof 02 PS"),this.transform.position, this.transform.rotation) as GameObject;
-		ps.transform.parent = base.gameObject.transform;
+		ps.transform.parent = transform;
 		// Looks the material up by name, for example "Materials/level_Town Day", so LevelName must
 		// be set before Unlock.
 		Material mat = (Material)Resources.Load("Materials/level_" + LevelName,typeof(Material));
-		base.gameObject.GetComponent<Renderer>().material = mat;
+		gameObject.GetComponent<Renderer>().material = mat;
 	}
 }
