@@ -273,11 +273,10 @@ public class TargetMover : MonoBehaviour
         // The ray runs from this camera through the marker.
         if (Physics.Raycast(new Ray(transform.position, target.transform.position - transform.position), out hit, Mathf.Infinity, mask))
         {
-            var particl = target.gameObject.GetComponent<ParticleSystem>();
-            var renderer = particl.GetComponent<Renderer>();
+            var particles = target.GetComponent<ParticleSystem>();
+            var renderer = particles.GetComponent<Renderer>();
             
             bool targetCanLock = LayerCanLockTarget(hit.transform.gameObject);
-            Vector3 distance = target.transform.position - _player.transform.position;
     
             if (targetCanLock && !PooCamEnabled)
             {
@@ -308,7 +307,6 @@ public class TargetMover : MonoBehaviour
                 }
 
                 Vector3 playerPos = _player.transform.position;
-                Vector3 targetPos = target.transform.position;
                 Poo pooScript = _currentPooGO.GetComponent<Poo>();
                 // These fields are static, so the marker and shot position are shared by every
                 // projectile.
