@@ -51,7 +51,6 @@ public class LevelManager : MonoBehaviour {
 	}
 
 	void Start () {
-		string loadedLevel = Application.loadedLevelName;
 		_currentLevel = 0;
 
 		// SetupEnemies must run before SetupLevel, because it fills the arrays that SetupLevel
@@ -114,12 +113,12 @@ public class LevelManager : MonoBehaviour {
 
 	Vector2 CreateVector(float difficulty)
 	{
-		var magX = 3.0;
+		var magnitude = 3.0;
 		var rads = 40.0;
-		var resultYX = magX * System.Math.Cos(rads);
-		var resultYY = magX * System.Math.Sin(rads);
+		var resultX = magnitude * System.Math.Cos(rads);
+		var resultY = magnitude * System.Math.Sin(rads);
 
-		Vector2 point = new Vector2 ((float)resultYX,(float)resultYY);
+		Vector2 point = new Vector2 ((float)resultX,(float)resultY);
 		return point;
 
 
