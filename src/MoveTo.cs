@@ -83,16 +83,16 @@ public class MoveTo : MonoBehaviour {
 			this.transform.position = Vector3.MoveTowards(this.transform.position, tgt, speed * Time.deltaTime * _sensitivity);
 
 			var localTarget =  this.transform.InverseTransformPoint(target.position);
-			var localP = target.position;
-			localP.y = this.transform.position.y;
-			pigeon.transform.LookAt(localP);
+			var lookPoint = target.position;
+			lookPoint.y = this.transform.position.y;
+			pigeon.transform.LookAt(lookPoint);
 			var angle = Mathf.Atan2(localTarget.x, localTarget.z) * Mathf.Rad2Deg;
 			// Each frame yaws a third of the angle times rotationSpeed. The roll below is clamped
 			// to ±90 degrees and negated to bank into the turn.
 			this.transform.Rotate(new Vector3(0, (angle / 3) * rotationSpeed, 0));
 
-			var eulerAngleVelocity = Mathf.Clamp(angle, -90.0f, 90.0f);
-			this.transform.localEulerAngles = new Vector3(0, this.transform.localEulerAngles.y , -eulerAngleVelocity * rotationSpeed);
+			var rollAngle = Mathf.Clamp(angle, -90.0f, 90.0f);
+			this.transform.localEulerAngles = new Vector3(0, this.transform.localEulerAngles.y , -rollAngle * rotationSpeed);
 		}
 	}
 
